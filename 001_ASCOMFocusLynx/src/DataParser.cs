@@ -8,7 +8,7 @@ namespace ASCOM.FocusLynx
     {
         private Dictionary<string, string> myDataDictionary = new Dictionary<string, string>();
 
-        public DataParser(List<string> data, string splitString) 
+        public DataParser(List<string> data, string splitString = null) 
         {
             //defines a default split string 
             if (splitString == null)
@@ -33,7 +33,7 @@ namespace ASCOM.FocusLynx
             }
         }
 
-        public string getDataFromKey(string key) //a function to obtain data from a key
+        public string GetDataFromKey(string key) //a function to obtain data from a key
         {
             try
             {

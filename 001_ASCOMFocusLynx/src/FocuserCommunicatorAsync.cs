@@ -1,4 +1,5 @@
 using System;
+using FocusLynx.DataTypes;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
@@ -26,6 +27,15 @@ namespace ASCOM.FocusLynx
         public event EventHandler TempComp1Received;
         public event EventHandler TempComp2Received;
         public event EventHandler FirmwareErrorOccurred;
+        public event EventHandler WiFiIPSettingsReceived;
+        public event EventHandler WiredIPSettingsReceived;
+        public event EventHandler ScanResultReceived;
+        public event ConnectionTimeoutHandler ConnectionTimeout;
+
+        /// <summary>
+        /// Count of sends that got no reply; the hub clears it after each good reply.
+        /// </summary>
+        public int TimeoutCounter { get; set; }
 
 
         public FocuserCommunicatorAsync()
@@ -162,7 +172,7 @@ namespace ASCOM.FocusLynx
                     // to exit cannot wait on itself.
                     receiveThread.Join();
                     this.DisconnectAndNullify();
-                    
+                    ConnectionTimeout?.Invoke();
                 }
             }
 
@@ -446,6 +456,12 @@ namespace ASCOM.FocusLynx
                         responseData.Clear();
 
                     }
+                    else if (incomingLine == "WIFI IP" || incomingLine == "HUB IP" || incomingLine == "WIFI SCAN")
+                    {
+                        responseType = incomingLine == "WIFI IP" ? InterpreterResponseType.WIFIIP : incomingLine == "HUB IP" ? InterpreterResponseType.HUBIP : InterpreterResponseType.SCAN;
+                        interpreterState = InterpreterState.WaitingForEnd;
+                        responseData.Clear();
+                    }
                     else if (incomingLine == "M")
                     {
                         // On Focuser Move completion acks the initial M
@@ -582,6 +598,18 @@ namespace ASCOM.FocusLynx
                                 disconnectWatchdog = 0;
                                 TempComp2Received(this, new FocuserDataReceivedEventArgs(responseData));
                                 break;
+                            case InterpreterResponseType.WIFIIP:
+                                disconnectWatchdog = 0;
+                                WiFiIPSettingsReceived(this, new FocuserDataReceivedEventArgs(responseData));
+                                break;
+                            case InterpreterResponseType.HUBIP:
+                                disconnectWatchdog = 0;
+                                WiredIPSettingsReceived(this, new FocuserDataReceivedEventArgs(responseData));
+                                break;
+                            case InterpreterResponseType.SCAN:
+                                disconnectWatchdog = 0;
+                                ScanResultReceived(this, new FocuserDataReceivedEventArgs(responseData));
+                                break;
 
                         }
 
@@ -614,7 +642,7 @@ namespace ASCOM.FocusLynx
 
 
         private enum InterpreterState { Idle, WaitingForEnd };
-        private enum InterpreterResponseType { NONE, STATUS1, STATUS2, CONFIG1, CONFIG2, TEMPCOMP1, TEMPCOMP2, HUBINFO };
+        private enum InterpreterResponseType { NONE, STATUS1, STATUS2, CONFIG1, CONFIG2, TEMPCOMP1, TEMPCOMP2, HUBINFO, WIFIIP, HUBIP, SCAN };
 
 
         private InterpreterState interpreterState = InterpreterState.Idle;

@@ -1,3 +1,4 @@
+using FocusLynx.DataTypes;
 using System.Threading;
 
 namespace ASCOM.FocusLynx

@@ -86,6 +86,13 @@ namespace FocusLynx_Commander
             }
             set {
                 postion = value;
+                // Shows the position in the current units, as UpdateUnits does.
+                if (Properties.Settings.Default.PosDisplayUnits == "Microns")
+                    Value = Convert.ToInt32(value * stepsize);
+                else if (Properties.Settings.Default.PosDisplayUnits == "mm")
+                    Value = Convert.ToDecimal(value * stepsize) / 1000;
+                else
+                    Value = value;
             }
         }
         #endregion

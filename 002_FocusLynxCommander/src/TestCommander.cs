@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using FocusLynx_Commander.Properties;
-using Jalrobex;
+using Optec;
 using ASCOM.DriverAccess;
 using System.Reflection;
 using System.Diagnostics;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using FocusLynx.DataTypes;
+using ASCOM.FocusLynx;
 using CrossCOM.Utilities;
 using System.Net;
 using System.Text;
@@ -36,7 +37,7 @@ namespace TorriTor
         internal ISettingsProvider SettingsStorage { get; private set; }
         internal ILoggingProvider LoggingStorage { get; private set; }
 
-        protected HubCommunicatorAsync focuserCommunicator;
+        protected FocuserCommunicatorAsync focuserCommunicator;
         private ConnectionMethods connectionMethod;
 
         public ConnectionMethods ConnectionMethod
@@ -159,11 +160,11 @@ namespace TorriTor
             var ip = SettingsStorage.GetSetting(pIPAddress) ?? "192.168.1.100";
             switch (ConnectionMethod)
             {
-                case ConnectionMethods.Serial: focuserCommunicator = new SerialCommunicatorAsync(comPort, null); break;
+                case ConnectionMethods.Serial: focuserCommunicator = new SerialCommunicatorAsync(comPort); break;
                 // Wired and Wi-Fi use the same Ethernet communicator and differ only in port, 9760
                 // or 9761.
-                case ConnectionMethods.WiredEthernet: var p = pWiredEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p, null); break;
-                case ConnectionMethods.WiFi: var p2 = pWiFiEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p2, null); break;
+                case ConnectionMethods.WiredEthernet: var p = pWiredEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p); break;
+                case ConnectionMethods.WiFi: var p2 = pWiFiEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p2); break;
             }
 
             focuserCommunicator.HubInfoReceived += parseHubInfo;

@@ -1,0 +1,106 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using TorriTor;
+
+namespace ASCOM.FocusLynx
+{
+    /// <summary>
+    /// The driver's setup dialog: how the hub is reached (kept in the profile through the hub),
+    /// and this focuser's device type and nickname, sent to the device when it is connected.
+    /// </summary>
+    public class SetupDialogForm : Form
+    {
+        private readonly Focuser driver;
+        private readonly TorriTor.Focuser device;
+        private readonly ComboBox connectionMethodBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+        private readonly TextBox comPortBox = new TextBox { Width = 200 };
+        private readonly TextBox ipAddressBox = new TextBox { Width = 200 };
+        private readonly ComboBox deviceTypeBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+        private readonly TextBox nicknameBox = new TextBox { Width = 200 };
+
+        public SetupDialogForm(Focuser driver, FocuserNumber number)
+        {
+            this.driver = driver;
+            var hub = SharedResources.FocusLynxHub;
+            device = number == FocuserNumber.ONE ? hub.Focuser1 : hub.Focuser2;
+
+            Text = "FocusLynx Setup - Focuser " + (number == FocuserNumber.ONE ? "1" : "2");
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+
+            connectionMethodBox.Items.AddRange(Enum.GetNames(typeof(ConnectionMethods)));
+            connectionMethodBox.SelectedItem = hub.ConnectionMethod.ToString();
+            comPortBox.Text = hub.COMPortName;
+            ipAddressBox.Text = hub.IPAddr;
+            deviceTypeBox.Items.AddRange(FocuserProfiles.FocuserTypes.Select(t => t.Designator + " - " + t.Description).ToArray());
+            deviceTypeBox.SelectedIndex = FocuserProfiles.FocuserTypes.FindIndex(t => t.Designator == device.Config.DeviceType);
+            nicknameBox.Text = device.Config.Nickname;
+
+            var networkButton = new Button { Text = "Wi-Fi Settings...", AutoSize = true };
+            networkButton.Click += (s, e) => { using (var f = new NetworkConfigForm(this.driver)) f.ShowDialog(); };
+            var okButton = new Button { Text = "OK" };
+            okButton.Click += OkButton_Click;
+            var cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            AcceptButton = okButton;
+            CancelButton = cancelButton;
+
+            var layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
+            AddRow(layout, "Connection method", connectionMethodBox);
+            AddRow(layout, "COM port", comPortBox);
+            AddRow(layout, "IP address", ipAddressBox);
+            AddRow(layout, "Device type", deviceTypeBox);
+            AddRow(layout, "Nickname", nicknameBox);
+            layout.Controls.Add(networkButton);
+            var buttons = new FlowLayoutPanel { AutoSize = true };
+            buttons.Controls.Add(okButton);
+            buttons.Controls.Add(cancelButton);
+            layout.Controls.Add(buttons);
+            Controls.Add(layout);
+        }
+
+        private static void AddRow(TableLayoutPanel layout, string label, Control control)
+        {
+            layout.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
+            layout.Controls.Add(control);
+        }
+
+        private void OkButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Save();
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "FocusLynx Setup");
+            }
+        }
+
+        /// <summary>
+        /// Connection settings can only change while the hub is closed; the device type and
+        /// nickname only while it is open.
+        /// </summary>
+        internal void Save()
+        {
+            var hub = SharedResources.FocusLynxHub;
+            hub.ConnectionMethod = (ConnectionMethods)Enum.Parse(typeof(ConnectionMethods), (string)connectionMethodBox.SelectedItem);
+            if (!hub.IsHubConnected)
+            {
+                hub.COMPortName = comPortBox.Text;
+                hub.IPAddr = ipAddressBox.Text;
+                return;
+            }
+            if (deviceTypeBox.SelectedIndex >= 0 && FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator != device.Config.DeviceType)
+                device.SetDeviceType(FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator);
+            if (nicknameBox.Text != device.Config.Nickname)
+                device.SetNickname(nicknameBox.Text);
+            device.RefreshConfigNow();
+        }
+    }
+}
