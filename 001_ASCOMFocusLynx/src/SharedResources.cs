@@ -69,7 +69,7 @@ namespace ASCOM.FocusLynx
         }
 
         /// <summary>The hub's settings, kept in the ASCOM profile under focuser 1's driver.</summary>
-        private class ProfileSettings : ISettingsProvider
+        internal class ProfileSettings : ISettingsProvider
         {
             private const string driverId = "ASCOM.FocusLynx.Focuser";
 

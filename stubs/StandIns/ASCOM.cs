@@ -60,7 +60,7 @@ namespace ASCOM.DriverAccess
             {
                 Assembly assembly;
                 try { assembly = Assembly.LoadFrom(file); }
-                catch (BadImageFormatException) { continue; }
+                catch (Exception e) when (e is BadImageFormatException || e is FileLoadException) { continue; }
                 Type[] types;
                 try { types = assembly.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }

@@ -28,3 +28,27 @@ namespace FocusLynx.Tests
         }
     }
 }
+
+namespace FocusLynx.Tests
+{
+    using System.IO;
+    using ASCOM.FocusLynx;
+
+    /// <summary>Points the driver's shared hub at the stand-in, with a profile file of the tests' own.</summary>
+    public static class DriverHub
+    {
+        static DriverHub()
+        {
+            ASCOM.Utilities.Profile.FilePath = Path.Combine(Path.GetTempPath(), "FocusLynxTests-" + Guid.NewGuid() + ".profile");
+        }
+
+        public static TorriTor.HubRev3 UseStandIn()
+        {
+            SharedResources.ForceHubDisconnect();
+            var hub = SharedResources.FocusLynxHub;
+            hub.ConnectionMethod = TorriTor.ConnectionMethods.WiredEthernet;
+            hub.IPAddr = "127.0.0.1";
+            return hub;
+        }
+    }
+}
