@@ -14,11 +14,11 @@ namespace ASCOM.FocusLynx
     {
         private readonly Focuser driver;
         private readonly TorriTor.Focuser device;
-        private readonly ComboBox connectionMethodBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
-        private readonly TextBox comPortBox = new TextBox { Width = 200 };
-        private readonly TextBox ipAddressBox = new TextBox { Width = 200 };
-        private readonly ComboBox deviceTypeBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
-        private readonly TextBox nicknameBox = new TextBox { Width = 200 };
+        internal readonly ComboBox connectionMethodBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+        internal readonly TextBox comPortBox = new TextBox { Width = 200 };
+        internal readonly TextBox ipAddressBox = new TextBox { Width = 200 };
+        internal readonly ComboBox deviceTypeBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+        internal readonly TextBox nicknameBox = new TextBox { Width = 200 };
 
         public SetupDialogForm(Focuser driver, FocuserNumber number)
         {

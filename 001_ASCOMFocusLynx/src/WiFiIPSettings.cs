@@ -10,10 +10,10 @@ namespace ASCOM.FocusLynx
     /// </summary>
     public class WiFiIPSettings : Form
     {
-        private readonly TextBox addressBox = new TextBox { Width = 160 };
-        private readonly TextBox maskBox = new TextBox { Width = 160 };
-        private readonly TextBox gatewayBox = new TextBox { Width = 160 };
-        private readonly CheckBox dhcpBox = new CheckBox { Text = "DHCP on", AutoSize = true };
+        internal readonly TextBox addressBox = new TextBox { Width = 160 };
+        internal readonly TextBox maskBox = new TextBox { Width = 160 };
+        internal readonly TextBox gatewayBox = new TextBox { Width = 160 };
+        internal readonly CheckBox dhcpBox = new CheckBox { Text = "DHCP on", AutoSize = true };
 
         public WiFiIPSettings()
         {

@@ -15,7 +15,7 @@ namespace ASCOM.FocusLynx
     public class WiFiScannerForm : Form
     {
         private readonly IFocuserV2 focuser;
-        private readonly ListView networkList = new ListView { View = View.Details, FullRowSelect = true, MultiSelect = false, Dock = DockStyle.Fill };
+        internal readonly ListView networkList = new ListView { View = View.Details, FullRowSelect = true, MultiSelect = false, Dock = DockStyle.Fill };
         private readonly List<WiFiScanResult> networks = new List<WiFiScanResult>();
 
         public WiFiScannerForm(IFocuserV2 focuser)
