@@ -165,7 +165,9 @@ namespace FocusLynx_Commander.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        // False: there is no earlier version's settings to carry over, and Mono's Upgrade() would
+        // blank every setting.
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UpgradeRequired
         {
             get { return ((bool)(this["UpgradeRequired"])); }
