@@ -100,7 +100,10 @@ namespace ASCOM.FocusLynx
                 device.SetDeviceType(FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator);
             if (nicknameBox.Text != device.Config.Nickname)
                 device.SetNickname(nicknameBox.Text);
+            // The caller reads the new type and nickname back as soon as the dialog closes.
+            device.configReceivedEvent.Reset();
             device.RefreshConfigNow();
+            device.configReceivedEvent.WaitOne(2 * HubRev3.CMD_RESPONSE_TIMEOUT);
         }
     }
 }

@@ -98,7 +98,6 @@ namespace HubStandIn
             foreach (var port in ports)
             {
                 var listener = new TcpListener(address, port);
-                listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 listener.Start();
                 listeners.Add(listener);
                 new Thread(() => Accept(listener)) { IsBackground = true }.Start();

@@ -79,12 +79,12 @@ namespace FocusLynx.Tests
 
                 Field<ComboBox>(form, "TypeBox").SelectedIndex = 1;
                 var warned = AnsweringMessageBoxes(() => Field<Button>(form, "ApplyButton").PerformClick());
-                Assert.Equal(new[] { "Input Not Complete" }, warned);
+                Assert.StartsWith("Input Not Complete: ", Assert.Single(warned));
 
                 Field<TextBox>(form, "NameBox").Text = "Dome";
                 Field<TextBox>(form, "KeyBox").Text = "passphrase1";
                 var applied = AnsweringMessageBoxes(() => Field<Button>(form, "ApplyButton").PerformClick());
-                Assert.Equal(new[] { "Network Reconfiguring In Progress" }, applied);
+                Assert.StartsWith("Network Reconfiguring In Progress: ", Assert.Single(applied));
             }
             Assert.Equal("Dome", device.SSID);
             Assert.Equal("B", device.SecurityMode);

@@ -24,7 +24,10 @@ namespace FocusLynx.Tests
             timer.Start();
         }
 
-        /// <summary>Closes every message box that opens while the action runs; returns their titles.</summary>
+        /// <summary>
+        /// Answers Yes (or OK) to every message box that opens while the action runs; returns
+        /// each box's "title: text".
+        /// </summary>
         public static List<string> AnsweringMessageBoxes(Action act)
         {
             var titles = new List<string>();
@@ -33,8 +36,9 @@ namespace FocusLynx.Tests
             {
                 foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    titles.Add(box.Text);
-                    box.Close();
+                    var text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box);
+                    titles.Add(box.Text + ": " + text);
+                    box.DialogResult = DialogResult.Yes;
                 }
             };
             timer.Start();
