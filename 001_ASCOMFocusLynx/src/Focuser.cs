@@ -119,9 +119,9 @@ namespace ASCOM.FocusLynx
             return parameters[0];
         }
 
+        /// <summary>The value after "mode|"; callers check the form with ModeOf first.</summary>
         private static string ValueOf(string parameters)
         {
-            ModeOf(parameters);
             return parameters.Substring(2);
         }
     }

@@ -96,8 +96,9 @@ namespace ASCOM.FocusLynx
                 hub.IPAddr = ipAddressBox.Text;
                 return;
             }
-            if (deviceTypeBox.SelectedIndex >= 0 && FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator != device.Config.DeviceType)
-                device.SetDeviceType(FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator);
+            var newType = deviceTypeBox.SelectedIndex >= 0 ? FocuserProfiles.FocuserTypes[deviceTypeBox.SelectedIndex].Designator : device.Config.DeviceType;
+            if (newType != device.Config.DeviceType)
+                device.SetDeviceType(newType);
             if (nicknameBox.Text != device.Config.Nickname)
                 device.SetNickname(nicknameBox.Text);
             // The caller reads the new type and nickname back as soon as the dialog closes.

@@ -119,7 +119,7 @@ namespace TorriTor
                 throw new ApplicationException("SetTempCoeffValue requires a mode parameter between 'A' and 'E'. " + mode + " was received.");
             if (value < -9999 || value > 9999)
                 throw new ApplicationException("SetTempCoeffValue requires a new value between -9999 and 9999. " + value + " was received.");
-            hub.sendCommand(Prefix + CommandStrings.SetTemperatureCoefficient + mode + (value < 0 ? '-' : '+') + Math.Abs(value).ToString().PadLeft(4, '0') + ">", CmdResponseOptions.SET, "setting Temp Coeff Value");
+            hub.sendCommand(Prefix + CommandStrings.SetTemperatureCoefficient + mode + Signed(value, 4) + ">", CmdResponseOptions.SET, "setting Temp Coeff Value");
         }
 
         /// <summary>Sends a sign and six digits: -123 goes as "-000123".</summary>
@@ -129,7 +129,13 @@ namespace TorriTor
                 throw new ApplicationException("SetTempCompIntercept requires a mode parameter between 'A' and 'E'. " + mode + " was received.");
             if (value < -32766 || value > 32766)
                 throw new ApplicationException("SetTempCompIntercept requires a new value between -32766 and 32766. " + value + " was received.");
-            hub.sendCommand(Prefix + CommandStrings.SetTempCompIntercept + mode + (value < 0 ? '-' : '+') + Math.Abs(value).ToString().PadLeft(6, '0') + ">", CmdResponseOptions.SET, "setting Temp Comp Intercept Value");
+            hub.sendCommand(Prefix + CommandStrings.SetTempCompIntercept + mode + Signed(value, 6) + ">", CmdResponseOptions.SET, "setting Temp Comp Intercept Value");
+        }
+
+        /// <summary>A sign, then the magnitude zero-padded to the given number of digits.</summary>
+        private static string Signed(int value, int digits)
+        {
+            return (value < 0 ? "-" : "+") + Math.Abs(value).ToString().PadLeft(digits, '0');
         }
 
         /// <summary>The device keeps the step size in 1/10000 micron in 16 bits: 2.159 goes as "021590".</summary>
