@@ -35,7 +35,8 @@ namespace ASCOM.FocusLynx
             connectionMethodBox.Items.AddRange(Enum.GetNames(typeof(ConnectionMethods)));
             connectionMethodBox.SelectedItem = hub.ConnectionMethod.ToString();
             comPortBox.Text = hub.COMPortName;
-            ipAddressBox.Text = hub.IPAddr;
+            // The stored address HubRev3 connects with; its communicator holds its own default under Serial.
+            ipAddressBox.Text = hub.SettingsStorage.GetSetting("IP Address") ?? "192.168.1.100";
             deviceTypeBox.Items.AddRange(FocuserProfiles.FocuserTypes.Select(t => t.Designator + " - " + t.Description).ToArray());
             deviceTypeBox.SelectedIndex = FocuserProfiles.FocuserTypes.FindIndex(t => t.Designator == device.Config.DeviceType);
             nicknameBox.Text = device.Config.Nickname;

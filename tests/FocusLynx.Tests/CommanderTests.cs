@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -23,7 +24,12 @@ namespace FocusLynx.Tests
         {
             device = standIn.Device;
             hub = DriverHub.UseStandIn();
-            Settings.Default.Reset();
+            // Every setting unassigned at its default, as on a first start (Mono's Reset() reads the saved values back).
+            foreach (SettingsProperty property in Settings.Default.Properties)
+            {
+                Settings.Default.PropertyValues.Remove(property.Name);
+                Settings.Default.PropertyValues.Add(new SettingsPropertyValue(property));
+            }
             window = new TestCommander();
             window.Show();
             Tick();
@@ -201,8 +207,23 @@ namespace FocusLynx.Tests
 
             WhenShown<RemoveOffsetsPresetsForm>(f => { var list = (CheckedListBox)f.Controls[0].Controls[0]; list.SetItemChecked(0, true); f.Controls[0].Controls[1].Select(); ((Button)f.Controls[0].Controls[1]).PerformClick(); });
             Invoke(panel, "F1PresetsContext_ItemClicked", presets, new ToolStripItemClickedEventArgs(presets.Items["F1RemovePresets"]));
-            Assert.Empty(Settings.Default.F1FocusPresets);
             Assert.Empty(Part<Panel>(panel, "F1AbsolutePresetPanel").Controls);
+            var second = Connect(2);
+            var secondOffsets = Part<ContextMenuStrip>(second, "F1OffsetsContext");
+            WhenShown<AddOffsetsPresetsForm>(f => { f.Controls[0].Controls[1].Text = "Filter B"; ((NumericUpDown)f.Controls[0].Controls[3]).Value = 100; ((Button)f.AcceptButton).PerformClick(); });
+            Invoke(second, "F1OffsetsContext_ItemClicked", secondOffsets, new ToolStripItemClickedEventArgs(secondOffsets.Items["F1AddOffsets"]));
+
+            // What a new start reads back from the saved user settings.
+            Settings.Default.Reload();
+            Assert.Equal(new[] { "Filter R|250" }, Settings.Default.F1FocusOffsets.Cast<string>());
+            Assert.Empty(Settings.Default.F1FocusPresets);
+            Assert.Equal("Steps", Settings.Default.PosDisplayUnits);
+            using (var next = new TestCommander())
+            {
+                next.Show();
+                Assert.Equal("Filter R : 250", Part<Panel>(Field<FocuserControl>(next, "focuserControl1"), "F1FocusOffsetPanel").Controls[0].Text);
+                Assert.Equal("Filter B : 100", Part<Panel>(Field<FocuserControl>(next, "focuserControl2"), "F1FocusOffsetPanel").Controls[0].Text);
+            }
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ASCOM.FocusLynx;
 using TorriTor;
@@ -31,15 +32,26 @@ namespace FocusLynx.Tests
         [Fact]
         public void SetupChoosesTheConnectionThenSendsTypeAndNickname()
         {
-            hub.ConnectionMethod = ConnectionMethods.Serial;
             WhenShown<SetupDialogForm>(f =>
             {
-                f.connectionMethodBox.SelectedItem = "WiredEthernet";
-                f.ipAddressBox.Text = "127.0.0.1";
+                f.connectionMethodBox.SelectedItem = "Serial";
                 f.AcceptButton.PerformClick();
             });
             focuser1.Action("SetupDialogNonStandard", "Steps");
-            Assert.Equal(ConnectionMethods.WiredEthernet, hub.ConnectionMethod);
+            Assert.Equal(ConnectionMethods.Serial, hub.ConnectionMethod);
+            // A new start builds the hub from the profile, with the serial communicator's own address.
+            typeof(SharedResources).GetField("hub", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            var restarted = SharedResources.FocusLynxHub;
+            string shownAddress = null;
+            WhenShown<SetupDialogForm>(f =>
+            {
+                shownAddress = f.ipAddressBox.Text;
+                f.connectionMethodBox.SelectedItem = "WiredEthernet";
+                f.AcceptButton.PerformClick();
+            });
+            focuser1.Action("SetupDialogNonStandard", "Steps");
+            Assert.Equal("127.0.0.1", shownAddress);
+            Assert.Equal(ConnectionMethods.WiredEthernet, restarted.ConnectionMethod);
             focuser1.Connected = true;
 
             WhenShown<SetupDialogForm>(f =>

@@ -12,6 +12,17 @@ namespace FocusLynx_Commander.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Mono writes a setting that was never assigned as blank, so a default or a list changed
+        /// in place is lost; each value is given back to its setting before saving.
+        /// </summary>
+        protected override void OnSettingsSaving(object sender, global::System.ComponentModel.CancelEventArgs e)
+        {
+            foreach (global::System.Configuration.SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.OnSettingsSaving(sender, e);
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool AlwaysOnTop
@@ -165,9 +176,7 @@ namespace FocusLynx_Commander.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        // False: there is no earlier version's settings to carry over, and Mono's Upgrade() would
-        // blank every setting.
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool UpgradeRequired
         {
             get { return ((bool)(this["UpgradeRequired"])); }
