@@ -35,7 +35,7 @@ namespace ASCOM.FocusLynx
             connectionMethodBox.Items.AddRange(Enum.GetNames(typeof(ConnectionMethods)));
             connectionMethodBox.SelectedItem = hub.ConnectionMethod.ToString();
             comPortBox.Text = hub.COMPortName;
-            // The stored address HubRev3 connects with; its communicator holds its own default under Serial.
+            // The stored address HubRev3 connects with, or its default; under Serial the communicator holds its own.
             ipAddressBox.Text = hub.SettingsStorage.GetSetting("IP Address") ?? "192.168.1.100";
             deviceTypeBox.Items.AddRange(FocuserProfiles.FocuserTypes.Select(t => t.Designator + " - " + t.Description).ToArray());
             deviceTypeBox.SelectedIndex = FocuserProfiles.FocuserTypes.FindIndex(t => t.Designator == device.Config.DeviceType);
