@@ -107,8 +107,8 @@ namespace ASCOM.FocusLynx
             if (mySocket == null)
                 return;
 
-            if (mySocket.Connected == true)
-                mySocket.Close();
+            // Closed whether or not it is still connected, so a dropped link frees its handle too.
+            mySocket.Close();
 
             mySocket = null;
 

@@ -59,6 +59,11 @@ namespace ASCOM.FocusLynx
                 return; 
             }
 
+            // Set before the worker starts, so a stop requested straight away is seen and joined,
+            // and a new link starts its watchdog count from zero.
+            receiveThreadRunning = true;
+            exitReceiveThread = false;
+            disconnectWatchdog = 0;
             ThreadStart ts = deviceCommunicationThreadWorker;
             receiveThread = new Thread(ts);
             receiveThread.Start();
@@ -126,7 +131,7 @@ namespace ASCOM.FocusLynx
         private static volatile short statusUpdateCount = 0; // i dont want this to go negative
         /// <summary>
         /// Counts timer ticks since the last complete multi-line reply; processReceivedData clears
-        /// it on every END.
+        /// it on every END, and CreateAndConnect on every new link.
         /// </summary>
         private static volatile int disconnectWatchdog = 0;
 
@@ -162,7 +167,8 @@ namespace ASCOM.FocusLynx
             {
                 // With the 200 ms timer interval, 16 ticks without a completed reply (about 3.2 s)
                 // trigger the disconnect. The post-increment is compared with 15, so this fires
-                // only once, on the tick where the count passes 15.
+                // once per link, on the tick where the count passes 15; CreateAndConnect sets the
+                // count back to zero for the next link.
                 if (disconnectWatchdog++ == 15)
                 {
 
@@ -187,10 +193,6 @@ namespace ASCOM.FocusLynx
         private void deviceCommunicationThreadWorker()
         {
 
-            receiveThreadRunning = true;
-            exitReceiveThread = false;
-
-
             Optec.EventLogger.LogMessage("Entering async device communication thread", TraceLevel.Info);
 
             //Declare locals
@@ -212,7 +214,8 @@ namespace ASCOM.FocusLynx
                     {
                         if (pendingCommands.Count > 0)
                         {
-                            String cmd = pendingCommands.Dequeue();
+                            String cmd;
+                            lock (socketLock) cmd = pendingCommands.Dequeue();
 
 
                             Optec.EventLogger.LogMessage("Now sending command: " + cmd, TraceLevel.Info);
@@ -469,48 +472,60 @@ namespace ASCOM.FocusLynx
                         // Acknowledgements whose callers have already timed out are dequeued and
                         // dropped, so a late reply is never credited to them. Only the first live
                         // waiter is set.
-                        while (pendingMoveAcks.Count > 0 && (ack = pendingMoveAcks.Dequeue()) != null)
+                        lock (socketLock)
                         {
-                            if (!ack.TimeoutOccurred)
+                            while (pendingMoveAcks.Count > 0 && (ack = pendingMoveAcks.Dequeue()) != null)
                             {
-                                ack.Set();
-                                break;
+                                if (!ack.TimeoutOccurred)
+                                {
+                                    ack.Set();
+                                    break;
+                                }
                             }
                         }
                     }
                     else if (incomingLine == "SET")
                     {
                         FocuserManualResetEvent ack;
-                        while (pendingSetAcks.Count > 0 && (ack = pendingSetAcks.Dequeue()) != null)
+                        lock (socketLock)
                         {
-                            if (!ack.TimeoutOccurred)
+                            while (pendingSetAcks.Count > 0 && (ack = pendingSetAcks.Dequeue()) != null)
                             {
-                                ack.Set();
-                                break;
+                                if (!ack.TimeoutOccurred)
+                                {
+                                    ack.Set();
+                                    break;
+                                }
                             }
                         }
                     }
                     else if (incomingLine == "HALTED")
                     {
                         FocuserManualResetEvent ack;
-                        while (pendingHaltAcks.Count > 0 && (ack = pendingHaltAcks.Dequeue()) != null)
+                        lock (socketLock)
                         {
-                            if (!ack.TimeoutOccurred)
+                            while (pendingHaltAcks.Count > 0 && (ack = pendingHaltAcks.Dequeue()) != null)
                             {
-                                ack.Set();
-                                break;
+                                if (!ack.TimeoutOccurred)
+                                {
+                                    ack.Set();
+                                    break;
+                                }
                             }
                         }
                     }
                     else if (incomingLine == "H")
                     {
                         FocuserManualResetEvent ack;
-                        while (pendingHomeAcks.Count > 0 && (ack = pendingHomeAcks.Dequeue()) != null)
+                        lock (socketLock)
                         {
-                            if (!ack.TimeoutOccurred)
+                            while (pendingHomeAcks.Count > 0 && (ack = pendingHomeAcks.Dequeue()) != null)
                             {
-                                ack.Set();
-                                break;
+                                if (!ack.TimeoutOccurred)
+                                {
+                                    ack.Set();
+                                    break;
+                                }
                             }
                         }
                     }
@@ -653,32 +668,36 @@ namespace ASCOM.FocusLynx
         #region Send Command helpers
 
         /// <summary>
-        /// Enqueues the command and its acknowledgement event one after the other, and the worker
-        /// thread dequeues them. The queues are plain Queue&lt;T&gt; objects and no lock is taken.
+        /// Enqueues the command and its acknowledgement event together under socketLock, which the
+        /// worker thread also takes to dequeue them, so the event is queued before the command
+        /// can be sent and answered.
         /// </summary>
         public void SendString(string p, FocuserManualResetEvent responseEvent)
         {
-            // Queue the command for communication thread to send when available
-            pendingCommands.Enqueue(p);
-
-            if (responseEvent != null)
+            lock (socketLock)
             {
-                // Events of any other Command kind are not queued, so nothing will ever set them.
-                if (responseEvent.Command == CmdResponseOptions.M)
+                // Queue the command for communication thread to send when available
+                pendingCommands.Enqueue(p);
+
+                if (responseEvent != null)
                 {
-                    pendingMoveAcks.Enqueue(responseEvent);
-                }
-                else if (responseEvent.Command == CmdResponseOptions.SET)
-                {
-                    pendingSetAcks.Enqueue(responseEvent);
-                }
-                else if (responseEvent.Command == CmdResponseOptions.H)
-                {
-                    pendingHomeAcks.Enqueue(responseEvent);
-                }
-                else if (responseEvent.Command == CmdResponseOptions.HALTED)
-                {
-                    pendingHaltAcks.Enqueue(responseEvent);
+                    // Events of any other Command kind are not queued, so nothing will ever set them.
+                    if (responseEvent.Command == CmdResponseOptions.M)
+                    {
+                        pendingMoveAcks.Enqueue(responseEvent);
+                    }
+                    else if (responseEvent.Command == CmdResponseOptions.SET)
+                    {
+                        pendingSetAcks.Enqueue(responseEvent);
+                    }
+                    else if (responseEvent.Command == CmdResponseOptions.H)
+                    {
+                        pendingHomeAcks.Enqueue(responseEvent);
+                    }
+                    else if (responseEvent.Command == CmdResponseOptions.HALTED)
+                    {
+                        pendingHaltAcks.Enqueue(responseEvent);
+                    }
                 }
             }
 

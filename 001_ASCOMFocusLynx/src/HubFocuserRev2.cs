@@ -989,8 +989,8 @@ namespace ASCOM.FocusLynx
             // field by one line.
             if (hubFirmwareVersion >= dhcpMinimumVersion)
             {
-                // "0" on this line means DHCP is on.
-                isDHCPOn = (receivedData[curCount++].Substring(skipLen) == "0");
+                // "1" on this line means DHCP is on, as for the other flags of this reply.
+                isDHCPOn = (receivedData[curCount++].Substring(skipLen) == "1");
             }
 
             wiFiModuleAttached = (receivedData[curCount++].Substring(skipLen) == "1");
@@ -1431,8 +1431,8 @@ namespace ASCOM.FocusLynx
         /// <param name="newPos">Position on the range of 0 to MaximumPosition</param>
         public void MoveAbsolute(int newPos)
         {
-            // Upper bound only. The value is zero-padded to six digits: 500 is sent as "000500".
-            if (newPos > MaxPosition)
+            // From 0 to the maximum. The value is zero-padded to six digits: 500 is sent as "000500".
+            if (newPos < 0 || newPos > MaxPosition)
             {
                 throw new ApplicationException("Invalid Position Request. This focuser cannot move beyond " + maxPosition + " steps");
             }

@@ -51,25 +51,26 @@ namespace ASCOM.FocusLynx
             
                 // Checks run in priority order: attached, then firmware, then module link. Only
                 // the first failure is shown in red bold.
+                // A new font is made only when the style changes, not on every 500 ms refresh.
                 if (!SharedResources.FocusLynxHub.WiFiModuleAttached){
                     WiFiModStatus.Text = "WiFi Module Not Attached";
                     WiFiModStatus.ForeColor = System.Drawing.Color.Red;
-                    WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
+                    if (!WiFiModStatus.Font.Bold) WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
                 }
                 else if (!SharedResources.FocusLynxHub.FirmwareVersionOk){
                     WiFiModStatus.Text = "Incompatible Firmware Version";
                     WiFiModStatus.ForeColor = System.Drawing.Color.Red;
-                    WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
+                    if (!WiFiModStatus.Font.Bold) WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
                 }
                 else if (!SharedResources.FocusLynxHub.WiFiModuleConnected){
                     WiFiModStatus.Text = "Communication Problem";
                     WiFiModStatus.ForeColor = System.Drawing.Color.Red;
-                    WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
+                    if (!WiFiModStatus.Font.Bold) WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Bold);
                 }
                 else{
                     WiFiModStatus.Text = "Connected and Functioning Properly";
                     WiFiModStatus.ForeColor = System.Drawing.SystemColors.ControlText;
-                    WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Regular);
+                    if (WiFiModStatus.Font.Bold) WiFiModStatus.Font = new System.Drawing.Font(WiFiModStatus.Font, System.Drawing.FontStyle.Regular);
                 }
 
                 CurrentIPAddressLBL.Text = myFocuser.Action("GetWiFiIPAddress", "");
@@ -251,16 +252,14 @@ namespace ASCOM.FocusLynx
                         }
                     }
 
-                    // IndexBox is enabled only after the user commits WEP-40 or WEP-104. On this
-                    // path the index is sent and pushed, then pushed again below. The early return
-                    // leaves name, type and key already sent, but not pushed.
+                    // IndexBox is enabled only while WEP-40 or WEP-104 is chosen. The index is sent
+                    // here and pushed with the rest below. The early return leaves name, type and
+                    // key already sent, but not pushed.
                     if (IndexBox.Enabled)
                     {
                         if (IndexBox.SelectedItem != null)
                         {
                             myFocuser.Action("SetWiFiWEPIndex", IndexBox.SelectedItem.ToString());
-                            myFocuser.Action("WiFiPushChanges", "");
-                            UpdateWiFiInfo();
                         }
                         else
                         {
@@ -290,22 +289,20 @@ namespace ASCOM.FocusLynx
         }
 
         /// <summary>
-        /// A failed reset is swallowed, and the message is shown either way. The disconnect is
-        /// still attempted, and finally closes the form even when the disconnect throws.
+        /// A failed reset is shown and leaves the hub connected and the form open. After a reset
+        /// the disconnect is attempted, and finally closes the form even when the disconnect throws.
         /// </summary>
         private void RestoreButton_Click(object sender, EventArgs e)
         {
             try
             {
                 myFocuser.Action("WiFiResetDefaults", "");
-            }
-            catch (Exception)
-            {
-            }
-
-            finally
-            {
                 MessageBox.Show("Wi-Fi network information reset. If you wish to connect to the default Wi-Fi network, wait approximately 30 seconds for the focuser hub to reconfigure itself, then use the setup dialog to reconnect to the hub.", "Network Reset In Progress");    
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Failure resetting the Wi-Fi network information. The exception follows:" + Environment.NewLine + ex.Message);
+                return;
             }
 
             try
@@ -387,6 +384,9 @@ namespace ASCOM.FocusLynx
                                 TypeBox.SelectedIndex = 1; // WPA-PW
                                 break;
                         }
+                        // Setting the index in code raises no SelectionChangeCommitted, so the WEP
+                        // index box follows the new type here.
+                        if (TypeBox.SelectedItem != null) TypeBox_SelectionChangeCommitted(TypeBox, EventArgs.Empty);
                         // The key box is highlighted so the user enters the key for the scanned
                         // network. KeyBox_KeyDown clears the highlight on the first key press.
                         KeyBox.BackColor = System.Drawing.Color.LightGoldenrodYellow;

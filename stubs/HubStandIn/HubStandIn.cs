@@ -258,7 +258,7 @@ namespace HubStandIn
             switch (body)
             {
                 case "GETHUBINFO":
-                    return new[] { "HUB INFO", "Hub FVer = " + FirmwareVersion, "Sleeping = 0", "Wired IP = " + HubIP.Address, "DHCPisOn = " + (HubIP.DHCPOn ? "0" : "1"),
+                    return new[] { "HUB INFO", "Hub FVer = " + FirmwareVersion, "Sleeping = 0", "Wired IP = " + HubIP.Address, "DHCPisOn = " + Flag(HubIP.DHCPOn),
                         "WF Atchd = 1", "WF Conn  = 1", "WF FVer  = " + WiFiFirmwareVersion, "WF FV OK = 1", "WF SSID  = " + SSID, "WF IP    = " + WiFiIP.Address,
                         "WF SecMd = " + SecurityMode, "WF SecKy = " + SecurityKey, "WF WepKI = " + WepKeyIndex, "END" };
                 case "GETWIP": return Report("WIFI IP", WiFiIP);

@@ -129,6 +129,7 @@ namespace FocusLynx.Tests
                 Field<Button>(form, "buttonScan").PerformClick();
                 Assert.Equal("Warm Room", Field<TextBox>(form, "NameBox").Text);
                 Assert.Equal("WEP-40", Field<ComboBox>(form, "TypeBox").SelectedItem);
+                Assert.True(Field<DomainUpDown>(form, "IndexBox").Enabled);
             }
         }
 

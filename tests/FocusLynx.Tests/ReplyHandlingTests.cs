@@ -52,9 +52,9 @@ namespace FocusLynx.Tests
             device.Send(Encoding.ASCII.GetBytes(string.Join("\n", lines) + "\n"));
         }
 
-        private static void WaitFor(Func<bool> condition)
+        private static void WaitFor(Func<bool> condition, int tries = 100)
         {
-            for (int i = 0; i < 100 && !condition(); i++)
+            for (int i = 0; i < tries && !condition(); i++)
                 Thread.Sleep(20);
             Assert.True(condition());
         }
@@ -72,7 +72,7 @@ namespace FocusLynx.Tests
                 "TempCo D = 0", "TempCo E = 7", "TC Mode  = E", "BLC En   = 0", "BLC Stps = 10", "LED Brt  = 075", "TC@Start = 0", "END");
             Send(Status2);
             Send("TEMP COMP2", "TempIn A = -100", "TempIn B = 0", "TempIn C = 0", "TempIn D = 0", "TempIn E = 5", "StepSize = 21590", "END");
-            Send("HUB INFO", "Hub FVer = 2.2.4", "Sleeping = 0", "Wired IP = 10.0.0.9", "DHCPisOn = 0", "WF Atchd = 1", "WF Conn  = 1", "WF FVer  = 2.2.0",
+            Send("HUB INFO", "Hub FVer = 2.2.4", "Sleeping = 0", "Wired IP = 10.0.0.9", "DHCPisOn = 1", "WF Atchd = 1", "WF Conn  = 1", "WF FVer  = 2.2.0",
                 "WF FV OK = 1", "WF SSID  = Dome", "WF IP    = 10.0.0.10", "WF SecMd = B", "WF SecKy = secret", "WF WepKI = 2", "END");
             Send("WIFI SCAN", "SC Index = 1", "Scan  ID = 4", "NetCount = 3", "ScanSSID = Observatory", "Sec Mode = 5", "Net Type = 1", "Sig  Str = 82", "END");
             Send("WIFI IP", "IP Addr  = 10.0.0.10", "Subnet   = 255.255.255.0", "Gateway  = 10.0.0.1", "DHCP     = 0", "END");
@@ -125,6 +125,23 @@ namespace FocusLynx.Tests
             Assert.True(move.WaitOne(2000));
             Assert.True(home.WaitOne(2000));
             Assert.True(secondSet.WaitOne(2000));
+        }
+
+        [Fact]
+        public void TheWatchdogDropsEverySilentLinkAgainAfterAReconnect()
+        {
+            int timeouts = 0;
+            hub.Communicator.ConnectionTimeout += () => timeouts++;
+            hub.Communicator.AutoRefreshDeviceInfo = true;
+            WaitFor(() => timeouts == 1, 300);
+            Assert.False(hub.Communicator.IsConnected);
+
+            hub.Communicator.CreateAndConnect();
+            using (listener.AcceptSocket())
+            {
+                hub.Communicator.AutoRefreshDeviceInfo = true;
+                WaitFor(() => timeouts == 2, 300);
+            }
         }
 
         [Fact]

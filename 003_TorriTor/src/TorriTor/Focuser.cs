@@ -52,7 +52,7 @@ namespace TorriTor
         /// <summary>Moves to a position from 0 to the maximum; the position is sent as six digits.</summary>
         public void MoveAbsolute(int newPos)
         {
-            if (newPos > Config.MaxPosition)
+            if (newPos < 0 || newPos > Config.MaxPosition)
                 throw new ApplicationException("Invalid Position Request. This focuser cannot move beyond " + Config.MaxPosition + " steps");
             hub.sendCommand(Prefix + CommandStrings.MoveAbsolute + newPos.ToString().PadLeft(6, '0') + ">", CmdResponseOptions.M, "moving to a position");
         }

@@ -37,9 +37,9 @@ namespace TorriTor
             HubFirmwareVersion = new Version(next());
             IsInSleepMode = next() == "1";
             WiredIPAddress = IPAddress.Parse(next());
-            // Hubs older than 1.0.8 send no DHCP line; "0" on it means DHCP is on.
+            // Hubs older than 1.0.8 send no DHCP line; "1" on it means DHCP is on.
             if (HubFirmwareVersion >= new Version("1.0.8"))
-                IsDHCPOn = next() == "0";
+                IsDHCPOn = next() == "1";
             WiFiModuleAttached = next() == "1";
             WiFiModuleConnected = next() == "1";
             // The Wi-Fi lines follow only when the module is connected.
