@@ -22,10 +22,12 @@ namespace FocusLynx_Commander
             int stripwidth = sep.Width;
             int stripheight = sep.Height;
             // Fills the whole area first so the separator's background matches the menu behind it.
-            e.Graphics.FillRectangle(new SolidBrush(this.BackColor), 0, 0, stripwidth, stripheight);
+            using (var brush = new SolidBrush(this.BackColor))
+                e.Graphics.FillRectangle(brush, 0, 0, stripwidth, stripheight);
             // Draws a horizontal line at mid height, inset 4 px at each end. For example, width
             // 100 and height 6 give a line from (4,3) to (96,3).
-            e.Graphics.DrawLine(new Pen(this.ForeColor), 4, stripheight / 2, stripwidth - 4, stripheight / 2);
+            using (var pen = new Pen(this.ForeColor))
+                e.Graphics.DrawLine(pen, 4, stripheight / 2, stripwidth - 4, stripheight / 2);
         }
     }
 }

@@ -87,9 +87,11 @@ namespace FocusLynx_Commander
 
             try
             {
-                if (System.IO.File.Exists("StarlightLogo.png"))
+                // Looked up in the program folder, whatever the working directory.
+                string logo = System.IO.Path.Combine(Application.StartupPath, "StarlightLogo.png");
+                if (System.IO.File.Exists(logo))
                 {
-                    pictureBoxLogo.ImageLocation = "StarlightLogo.png";
+                    pictureBoxLogo.ImageLocation = logo;
                     pictureBoxLogo.Dock = DockStyle.Fill;
                     pictureBoxLogo.Refresh();
                     // DoEvents lets the logo paint before the constructor goes on to the blocking
@@ -576,8 +578,8 @@ namespace FocusLynx_Commander
                             break;
                         case "K":
                             labelTemperature.Text = "Temperature(K)";
-                            // Kelvin uses an offset of 273.0, not 273.15. 20 °C shows as 293.0.
-                            double x2 = (myFocuser.Temperature) + 273.0;
+                            // Kelvin uses an offset of 273.15. 20 °C shows as 293.2.
+                            double x2 = (myFocuser.Temperature) + 273.15;
                             labelFocuserTempDRO.Text = x2.ToString("000.0");
                             break;
                     }
@@ -753,12 +755,13 @@ namespace FocusLynx_Commander
                 }
                 catch (Exception exc)
                 {
-                    // The branches dereference InnerException without a null check. They pick the
-                    // message to show by the inner exception's type name or text.
-                    if (exc.InnerException.ToString().Contains("UnauthorizedAccessException") || exc.InnerException.Message.Contains("Unable to connect")) //no device found
-                        MessageBox.Show(exc.InnerException.Message, "Connection Attempt Failed");
-                    else if (exc.InnerException.ToString().Contains("ApplicationException")) //invalid port
-                        MessageBox.Show(exc.InnerException.Message, "Connection Attempt Failed");
+                    // The branches pick the message to show by the inner exception's type name or
+                    // text; an exception with no inner one is read itself.
+                    Exception inner = exc.InnerException ?? exc;
+                    if (inner.ToString().Contains("UnauthorizedAccessException") || inner.Message.Contains("Unable to connect")) //no device found
+                        MessageBox.Show(inner.Message, "Connection Attempt Failed");
+                    else if (inner.ToString().Contains("ApplicationException")) //invalid port
+                        MessageBox.Show(inner.Message, "Connection Attempt Failed");
                     else
                     {
                         if (value == true)
@@ -859,8 +862,6 @@ namespace FocusLynx_Commander
                 // The current position units are passed so the dialog can show them.
                 myFocuser.Action("SetupDialogNonStandard", Properties.Settings.Default.PosDisplayUnits);
                 Refresh();
-                Enabled = true;
-                Show();
 
                 if (foc1Connected == true)
                 {
@@ -890,6 +891,12 @@ namespace FocusLynx_Commander
             catch (Exception exc)
             {
                 LogAndDisplayException("Setup Dialog Failure", exc);
+            }
+            finally
+            {
+                // Restored after a failed dialog too.
+                Enabled = true;
+                Show();
             }
         }
 

@@ -188,6 +188,8 @@ namespace FocusLynx_Commander
                         {								
 							SyncHomeF2_BTN.Text = "Sync";
                             SyncPosF2_TB.Enabled = true;
+                            SyncPosF2_TB.Visible = true;
+                            SyncUnitsF2_LBL.Visible = true;
 						}
                         PowerLight2.Image = Properties.Resources.RedLight;
                         F2LastConnectedState = true;
@@ -282,8 +284,8 @@ namespace FocusLynx_Commander
                                 break;
                             case "K":
                                 Temp1_LBL.Text = "Temperature(K)";
-                                // Adds 273 rather than 273.15, so 20 °C shows as 293.0 K.
-                                double tempK = myFoc1.Temperature + 273.0;
+                                // Adds 273.15, so 20 °C shows as 293.2 K.
+                                double tempK = myFoc1.Temperature + 273.15;
                                 F1TempDRO.Text = tempK.ToString("000.0");
                                 break;
                             case "C":
@@ -360,7 +362,7 @@ namespace FocusLynx_Commander
                                 break;
                             case "K":
                                 Temp2_LBL.Text = "Temperature(K)";
-                                double tempK = myFoc2.Temperature + 273.0;
+                                double tempK = myFoc2.Temperature + 273.15;
                                 F2TempDRO.Text = tempK.ToString("000.0");
                                 break;
                             case "C":
@@ -792,7 +794,7 @@ namespace FocusLynx_Commander
         /// <summary>
         /// The status timer is stopped and the form hidden while the driver's setup dialog is open,
         /// so polling does not call the driver at the same time. The finally block always restarts
-        /// the timer.
+        /// the timer and shows the form again.
         /// </summary>
         private void setupFocuser1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -804,8 +806,6 @@ namespace FocusLynx_Commander
                 // The current display units are passed to the driver's dialog.
                 myFoc1.Action("SetupDialogNonStandard", Properties.Settings.Default.PosDisplayUnits);
                 this.Refresh();
-                this.Enabled = true;
-                this.Show();
 
                 // Settings changed in the dialog may alter the device type, so the Sync/Home
                 // layout is re-derived.
@@ -840,6 +840,9 @@ namespace FocusLynx_Commander
             finally
             {
                 statusUpdateTimer.Enabled = true;
+                // Shown and enabled again after a failed dialog too.
+                this.Enabled = true;
+                this.Show();
             }
         }
 
@@ -855,8 +858,6 @@ namespace FocusLynx_Commander
                 this.Hide();
                 myFoc2.Action("SetupDialogNonStandard", Properties.Settings.Default.PosDisplayUnits);
                 this.Refresh();
-                this.Enabled = true;
-                this.Show();
 
                 if (foc2Connected)
                 {
@@ -889,6 +890,9 @@ namespace FocusLynx_Commander
             finally
             {
                 statusUpdateTimer.Enabled = true;
+                // Shown and enabled again after a failed dialog too.
+                this.Enabled = true;
+                this.Show();
             }
         }
         #endregion
@@ -1048,6 +1052,7 @@ namespace FocusLynx_Commander
             absoluteFocusAdjustToolStripMenuItem.Checked = true;
             relativeFocusOffsetsToolStripMenuItem.Checked = true;
             absoluteFocusPresetsToolStripMenuItem.Checked = true;
+            syncHomeButtonToolStripMenuItem.Checked = true;
             // Setting Checked in code does not raise Click, so the handler is called directly to
             // apply the change.
             if (Foc1_CHK.Checked == false) { Foc1_CHK.Checked = true; Foc1_CHK_Click(sender, e); }

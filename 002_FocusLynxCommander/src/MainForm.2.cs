@@ -238,6 +238,8 @@ namespace FocusLynx_Commander
                             {
                                 SyncHomeF2_BTN.Text = "Sync";
                                 SyncPosF2_TB.Enabled = true;
+                                SyncPosF2_TB.Visible = true;
+                                SyncUnitsF2_LBL.Visible = true;
                             }
                             PowerLight2.Image = Properties.Resources.RedLight;
                             F2LastConnectedState = true;
@@ -352,8 +354,8 @@ namespace FocusLynx_Commander
                                 break;
                             case "K":
                                 Temp1_LBL.Text = "Temperature(K)";
-                                // 20 °C is shown as "293.0" in Kelvin.
-                                double tempk = myFoc1.Temperature + 273;
+                                // 20 °C is shown as "293.2" in Kelvin.
+                                double tempk = myFoc1.Temperature + 273.15;
                                 F1TempDRO.Text = tempk.ToString("000.0");
                                 break;
                             case "C":
@@ -438,7 +440,7 @@ namespace FocusLynx_Commander
                                 break;
                             case "K":
                                 Temp2_LBL.Text = "Temperature(K)";
-                                double tempk = myFoc2.Temperature + 273;
+                                double tempk = myFoc2.Temperature + 273.15;
                                 F2TempDRO.Text = tempk.ToString("000.0");
                                 break;
                             case "C":
@@ -945,15 +947,13 @@ namespace FocusLynx_Commander
 			{
                 // Polling is stopped and the form hidden while the driver's own dialog runs, so no
                 // status calls reach the device meanwhile. The finally block restarts the timer
-                // even if the dialog fails.
+                // and shows the form again even if the dialog fails.
                 statusUpdateTimer.Enabled = false;
                 this.Enabled = false;
                 this.Hide();
                 // The current position unit setting is passed to the driver dialog.
                 myFoc1.Action("SetupDialogNonStandard", Settings.Default.PosDisplayUnits);
                 this.Refresh();
-                this.Enabled = true;
-                this.Show();
                 // The device type may have changed in the dialog, so Home or Sync is chosen again.
                 // Each foc1Connected read queries Link from the device.
                 if (foc1Connected)
@@ -987,6 +987,9 @@ namespace FocusLynx_Commander
             finally
             {
                 statusUpdateTimer.Enabled = true;
+                // Shown and enabled again after a failed dialog too.
+                this.Enabled = true;
+                this.Show();
             }
 		}
 
@@ -998,14 +1001,12 @@ namespace FocusLynx_Commander
             try
             {
                 // Same sequence as focuser 1: polling is stopped and the form hidden while the
-                // driver dialog runs, and the timer is always restarted in finally.
+                // driver dialog runs, and finally always restarts the timer and shows the form.
                 statusUpdateTimer.Enabled = false;
                 this.Enabled = false;
                 this.Hide();
                 myFoc2.Action("SetupDialogNonStandard", Settings.Default.PosDisplayUnits);
                 this.Refresh();
-                this.Enabled = true;
-                this.Show();
                 if (foc2Connected)
                 {
                     if (myFoc2.Action("GetDeviceType", "")[0] == 'O')
@@ -1037,6 +1038,9 @@ namespace FocusLynx_Commander
             finally
             {
                 statusUpdateTimer.Enabled = true;
+                // Shown and enabled again after a failed dialog too.
+                this.Enabled = true;
+                this.Show();
             }
         }
 

@@ -245,11 +245,11 @@ namespace FocusLynx_Commander
             // If not, then Optec_Logo_medium_png is shown.
             try
             {
-                // A relative path resolves against the process's current directory, which need not
-                // be the program folder.
-                if (File.Exists("StarlightLogo.png"))
+                // Looked up in the program folder, whatever the process's current directory.
+                string logo = Path.Combine(Application.StartupPath, "StarlightLogo.png");
+                if (File.Exists(logo))
                 {
-                    pictureBox2.ImageLocation = "StarlightLogo.png";
+                    pictureBox2.ImageLocation = logo;
                     pictureBox2.Dock = DockStyle.Fill;
                     pictureBox2.Refresh();
                     Application.DoEvents();
@@ -359,6 +359,8 @@ namespace FocusLynx_Commander
         }
         private void Form1_Shown(object sender, EventArgs e)
         {
+            // Started before the version check, so a failed check still leaves the status updating.
+            statusUpdateTimer.Enabled = true;
             try
             {
                 // Check for new software version - this is done outside the ASCOM driver.
@@ -366,10 +368,6 @@ namespace FocusLynx_Commander
                 // Runs on Shown, so the form is already visible. The handler is attached before
                 // the check, so a detection during the call is not missed.
                 newVersionChecker.CheckForNewVersion(Assembly.GetExecutingAssembly(), "FocusLynxSoftware", false, Properties.Resources.FocusLynx);
-
-                // Reached only if the version check returns normally. An exception there leaves
-                // the status timer off.
-                statusUpdateTimer.Enabled = true;
             }
             catch (Exception ex) // Bad things like not finding files or not having file access.
             {

@@ -18,7 +18,8 @@ namespace FocusLynx_Commander
         #endregion
         #region "Methods"
         /// <summary>
-        /// Sets the decimal places from the display-unit setting and rewrites Value in that unit.
+        /// Sets the decimal places from the display-unit setting and rewrites the stored position
+        /// in that unit.
         /// </summary>
         public void UpdateUnits(double StepSize)
         {
@@ -26,19 +27,19 @@ namespace FocusLynx_Commander
             if (Properties.Settings.Default.PosDisplayUnits == "Steps")
             {
                 DecimalPlaces = 0;
-                Value = Position;
+                Value = postion;
             }
             else if (Properties.Settings.Default.PosDisplayUnits == "Microns")
             {
                 DecimalPlaces = 0;
                 // For example, 1000 steps at a step size of 2.5 shows as 2500 microns.
-                Value = Convert.ToInt32(Position * StepSize);
+                Value = Convert.ToInt32(postion * StepSize);
             }
             else if (Properties.Settings.Default.PosDisplayUnits == "mm")
             {
                 DecimalPlaces = 1;
                 // The same 2500 microns shows as 2.5 mm, with one decimal place.
-                Value = Convert.ToDecimal(Position * StepSize) / 1000;
+                Value = Convert.ToDecimal(postion * StepSize) / 1000;
             }
         }
         /// <summary>

@@ -311,7 +311,8 @@ namespace FocusLynx_Commander
 
         /// <summary>
         /// Captures the second point and computes the coefficient and intercept. It returns false
-        /// only when the user declines a small temperature change.
+        /// when the user declines a small temperature change, or when no coefficient that can be
+        /// saved follows from the two points; the user then captures the second point again.
         /// </summary>
         private bool SaveSecondPoint()
         {
@@ -334,7 +335,10 @@ namespace FocusLynx_Commander
             string ErE = "";
             bool b;
             if (!(b = CalculateCoefficient(out ErE)))
-                throw new InvalidOperationException("Coefficient Calculation Error: " + ErE);
+            {
+                MessageBox.Show(ErE, "Coefficient Calculation Error");
+                return false;
+            }
 
             return true;
         }
@@ -344,8 +348,12 @@ namespace FocusLynx_Commander
             double dbl = 0; //storage for the linear solve slope calculation
             // The slope is measured focuser steps per degree between the two captured points.
             // Example: points (35, 2850) and (25, 3500) give (3500 - 2850) / (25 - 35) = -65 steps
-            // per degree. If both temperatures are equal the divisor is zero, and floating-point
-            // division then gives infinity or NaN instead of throwing.
+            // per degree. Equal temperatures give no slope.
+            if (SecondTemp == FirstTemp)
+            {
+                errorString = "Both points were captured at the same temperature, so no coefficient can be calculated. Capture the second point at another temperature.";
+                return false;
+            }
             dbl = ((SecondPosition - (double)FirstPosition) / (SecondTemp - (double)FirstTemp));
 
             //Calculate the offset while we have dbl available dbl equals the slope
@@ -363,12 +371,12 @@ namespace FocusLynx_Commander
             // step 5 text still shows it as the result of (first - second) / (first - second).
             Coefficient = (int)dbl * (-1);
 
-            // A value outside this range only produces a message here. The method still returns
-            // true, so the out-of-range coefficient stays in Coefficient.
+            // A value outside this range can not be saved, so the method returns false.
             if (Coefficient < -9999 || Coefficient > 9999)
             {
-                MessageBox.Show("The temperature coefficient must be in the range of -9999 to 9999. The calculated coefficient is "
-                                + Coefficient.ToString() + ". Coefficient can not be saved.", "Coefficient Out Of Bounds");
+                errorString = "The temperature coefficient must be in the range of -9999 to 9999. The calculated coefficient is "
+                                + Coefficient.ToString() + ". Coefficient can not be saved.";
+                return false;
             }
 
             errorString = "";
@@ -453,7 +461,7 @@ namespace FocusLynx_Commander
             try
             {
                 // Takes the first character of the reply as the active mode letter. An empty reply
-                // throws, and that is wrapped below like any other activation error.
+                // throws, and that is shown below like any other activation error.
                 char cMode = myFocuser.Action("GetSelectedTempCompMode", "")[0];
 
                 // The user is asked about activation only when the saved mode is not already the
@@ -471,7 +479,8 @@ namespace FocusLynx_Commander
             }
             catch (Exception ex)
             {
-                throw new InvalidOperationException("Mode Activation Error", ex);
+                // The coefficient is already saved, so the wizard can still finish.
+                MessageBox.Show("An error occurred while attempting to make mode " + ModeCB.Text[0].ToString() + " the active temp comp mode. " + ex.Message, "Mode Activation Error");
             }
 
             return true;

@@ -138,10 +138,10 @@ namespace FocusLynx_Commander
             //If user has neither focuser displayed, show both focusers
             if (!Properties.Settings.Default.ShowFocuser1 && !Properties.Settings.Default.ShowFocuser2)
             {
-                // Only the menu checks change here; ShowFocuser1 and ShowFocuser2 keep their
-                // stored values.
+                // The settings follow the checks, so the first toggle starts from both shown.
                 Foc1_CHK.Checked = true;
                 Foc2_CHK.Checked = true;
+                Properties.Settings.Default.ShowFocuser1 = Properties.Settings.Default.ShowFocuser2 = true;
             }
             else
             {
@@ -693,7 +693,10 @@ namespace FocusLynx_Commander
         {
             if (Properties.Settings.Default.ShowFocuser1 && !Properties.Settings.Default.ShowFocuser2)  //user tries to uncheck the only displayed focuser
             {
+                // Detached while the check is put back, so this handler does not run again.
+                Foc1_CHK.CheckedChanged -= Foc1_CHK_Click;
                 Foc1_CHK.Checked = true;
+                Foc1_CHK.CheckedChanged += Foc1_CHK_Click;
                 MessageBox.Show("You cannot disable both focuser displays.", "Focuser Display Error");
             }
             else
@@ -712,7 +715,9 @@ namespace FocusLynx_Commander
         {
             if (Properties.Settings.Default.ShowFocuser2 && !Properties.Settings.Default.ShowFocuser1)  //user tries to uncheck the only displayed focuser
             {
+                Foc2_CHK.CheckedChanged -= Foc2_CHK_Click;
                 Foc2_CHK.Checked = true;
+                Foc2_CHK.CheckedChanged += Foc2_CHK_Click;
                 MessageBox.Show("You cannot disable both focuser displays.", "Focuser Display Error");
             }
             else

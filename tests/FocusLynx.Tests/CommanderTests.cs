@@ -103,19 +103,23 @@ namespace FocusLynx.Tests
             var panel = Connect(1);
             var position = Part<Label>(panel, "labelFocuserPosDRO");
             var temperature = Part<Label>(panel, "labelFocuserTempDRO");
+            var goTo = Part<NUDWithUnits>(panel, "FocuserGoTo");
+            int steps = goTo.Position;
             Invoke(panel, "PosDRO_Click", position, EventArgs.Empty);
             Invoke(panel, "F1TempDRO_Click", temperature, EventArgs.Empty);
             Tick();
             Assert.Equal("Microns", Settings.Default.PosDisplayUnits);
+            Assert.Equal(Convert.ToInt32(steps * panel.myFocuser.StepSize), goTo.Value);
             Assert.Equal("070.7", temperature.Text);
             Invoke(panel, "PosDRO_Click", position, EventArgs.Empty);
             Invoke(panel, "F1TempDRO_Click", temperature, EventArgs.Empty);
             Tick();
             Assert.Equal("mm", Settings.Default.PosDisplayUnits);
-            Assert.Equal("294.5", temperature.Text);
+            Assert.Equal("294.7", temperature.Text);
             Invoke(panel, "PosDRO_Click", position, EventArgs.Empty);
             Invoke(panel, "F1TempDRO_Click", temperature, EventArgs.Empty);
             Assert.Equal("Steps", Settings.Default.PosDisplayUnits);
+            Assert.Equal(steps, goTo.Value);
             Assert.Equal("C", Settings.Default.TempDisplayUnits);
         }
 
@@ -239,8 +243,7 @@ namespace FocusLynx.Tests
             Assert.False(Settings.Default.ShowFocuser2);
             Assert.False(Panel(2).Visible);
             var refused = AnsweringMessageBoxes(() => Field<ToolStripMenuItem>(window, "Foc1_CHK").Checked = false);
-            Assert.NotEmpty(refused);
-            Assert.All(refused, message => Assert.StartsWith("Focuser Display Error", message));
+            Assert.StartsWith("Focuser Display Error", Assert.Single(refused));
             Assert.True(Field<ToolStripMenuItem>(window, "Foc1_CHK").Checked);
             Click("showAllToolStripMenuItem");
             Assert.True(Settings.Default.ShowFocuser2);
@@ -275,6 +278,23 @@ namespace FocusLynx.Tests
         }
 
         [Fact]
+        public void AFailedSetupLeavesThePanelShownAndEnabled()
+        {
+            Field<Timer>(window, "statusUpdateTimer").Enabled = false;
+            // A connection method the hub does not know, read when the hub is built anew.
+            var profile = new ASCOM.Utilities.Profile { DeviceType = "Focuser" };
+            profile.WriteValue("ASCOM.FocusLynx.Focuser", "ConnectionMethod", "Bluetooth");
+            typeof(SharedResources).GetField("hub", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            string error = null;
+            WhenShown<Optec.CustomErrorBox>(f => { error = f.Controls[1].Text; f.Close(); });
+            try { Invoke(window, "setupFocuser2ToolStripMenuItem_Click", null, EventArgs.Empty); }
+            finally { profile.WriteValue("ASCOM.FocusLynx.Focuser", "ConnectionMethod", "WiredEthernet"); }
+            Assert.StartsWith("Setup Dialog Failure", error);
+            Assert.True(Panel(2).Visible);
+            Assert.True(Panel(2).Enabled);
+        }
+
+        [Fact]
         public void TempCompWizardSavesItsFiveSteps()
         {
             var refused = AnsweringMessageBoxes(() => Click("focuser1ToolStripMenuItem1"));
@@ -283,17 +303,17 @@ namespace FocusLynx.Tests
             var focuser = Connect(1).myFocuser;
             focuser.Move(1000);
             WaitFor(() => focuser.Position == 1000);
-            Click("focuser1ToolStripMenuItem1");
-            var wizard = window.OwnedForms.OfType<TempCompWizard>().Single();
+            var wizard = TempCompWizardAtStepThree();
             var capture = Field<Button>(wizard, "button1");
             var next = Field<Button>(wizard, "button2");
             next.PerformClick();
-            capture.PerformClick();
-            next.PerformClick();
+            // A second point at the first one's temperature gives no coefficient; it is captured again.
+            var same = AnsweringMessageBoxes(() => capture.PerformClick());
+            Assert.StartsWith("Coefficient Calculation Error", same.Last());
+            Assert.False(next.Enabled);
             device.Focusers[0].TemperatureC = 11.5;
             focuser.Move(1500);
             WaitFor(() => focuser.Position == 1500 && focuser.Temperature == 11.5);
-            next.PerformClick();
             capture.PerformClick();
             next.PerformClick();
             Field<ComboBox>(wizard, "ModeCB").SelectedIndex = 2;
@@ -306,6 +326,43 @@ namespace FocusLynx.Tests
             Assert.Equal("Newtonian", hub.Focuser1.GetTempCoeffName('C'));
             next.PerformClick();
             device.Focusers[0].TemperatureC = 21.5;
+        }
+
+        [Fact]
+        public void TempCompWizardFinishesWhenTheActiveModeCannotBeRead()
+        {
+            var focuser = Connect(1).myFocuser;
+            device.Focusers[0].TempCompMode = "";
+            hub.Focuser1.RefreshConfigNow();
+            WaitFor(() => focuser.Action("GetSelectedTempCompMode", "") == "");
+            var wizard = TempCompWizardAtStepThree();
+            var capture = Field<Button>(wizard, "button1");
+            var next = Field<Button>(wizard, "button2");
+            device.Focusers[0].TemperatureC = 11.5;
+            WaitFor(() => focuser.Temperature == 11.5);
+            next.PerformClick();
+            capture.PerformClick();
+            next.PerformClick();
+            Field<ComboBox>(wizard, "ModeCB").SelectedIndex = 1;
+            Field<TextBox>(wizard, "ModeNicknameTB").Text = "Refractor";
+            var saved = AnsweringMessageBoxes(() => capture.PerformClick());
+            Assert.StartsWith("Save Successful", saved[0]);
+            Assert.StartsWith("Mode Activation Error", saved[1]);
+            Assert.True(next.Enabled);
+            next.PerformClick();
+            device.Focusers[0].TempCompMode = "A";
+            device.Focusers[0].TemperatureC = 21.5;
+        }
+
+        /// <summary>Opens focuser 1's temp comp wizard and captures its first point.</summary>
+        private TempCompWizard TempCompWizardAtStepThree()
+        {
+            Click("focuser1ToolStripMenuItem1");
+            var wizard = window.OwnedForms.OfType<TempCompWizard>().Single();
+            Field<Button>(wizard, "button2").PerformClick();
+            Field<Button>(wizard, "button1").PerformClick();
+            Field<Button>(wizard, "button2").PerformClick();
+            return wizard;
         }
 
         [Fact]
