@@ -30,9 +30,7 @@ namespace TorriTor
             focuserTypes.Add(new FocuserType("OG", "TCF-LSI Encoder", 1.0, "Jalrobex TCF-LSI with Encoding", MadeBy.Jalrobex));
             focuserTypes.Add(new FocuserType("OI", "TCF-LEO Hi-Speed", 0.079375, "Jalrobex low profile LEO focuser in Hi-Speed mode", MadeBy.Jalrobex));
             focuserTypes.Add(new FocuserType("OJ", "TCF-LEO Hi-Torque", 0.079375, "Jalrobex low profile LEO focuser in Hi-Torque mode", MadeBy.Jalrobex));
-            // Goes through the public property, which returns the same list as the field, so the
-            // entry lands in the same catalogue.
-            FocuserTypes.Add(new FocuserType("OK", "Sagitta OAG", 1.06, "Jalrobex Sagitta OAG and Focuser", MadeBy.Jalrobex));
+            focuserTypes.Add(new FocuserType("OK", "Sagitta OAG", 1.06, "Jalrobex Sagitta OAG and Focuser", MadeBy.Jalrobex));
             focuserTypes.Add(new FocuserType("FA", "QuickSync Hi-Torque", 1.06985, "Jalrobex QuickSync FT motor in High Torque mode", MadeBy.Jalrobex));
             focuserTypes.Add(new FocuserType("FB", "QuickSync Hi-Speed", 1.06985, "Jalrobex QuickSync FT motor in High Speed mode", MadeBy.Jalrobex));
             focuserTypes.Add(new FocuserType("FC", "StellarVue Focuser", 1.138, "Jalrobex DirectSync motor for StellarVue Focuser", MadeBy.Jalrobex));

@@ -33,17 +33,17 @@ namespace TorriTor
         /// </summary>
         internal FocuserStatus(List<String> data)
         {
-            DataParser cspar = new DataParser(data);
+            DataParser parser = new DataParser(data);
             String temp = "";
 
-            var cultureinfo = new NumberFormatInfo();
-            cultureinfo.NegativeSign = "-";
-            cultureinfo.PositiveSign = "+";
-            cultureinfo.NumberDecimalSeparator = ".";
-            cultureinfo.NumberGroupSeparator = ",";
+            var numberFormat = new NumberFormatInfo();
+            numberFormat.NegativeSign = "-";
+            numberFormat.PositiveSign = "+";
+            numberFormat.NumberDecimalSeparator = ".";
+            numberFormat.NumberGroupSeparator = ",";
 
             // format strings, parse and cull
-            temp = cspar.GetDataFromKey("Temp(C) ");
+            temp = parser.GetDataFromKey("Temp(C) ");
             // "NP" in the temperature text means the controller has no reading. -274 lies below
             // absolute zero (-273.15 C), so it cannot be taken for a real temperature.
             if (temp.Contains("NP"))    // no temperature probe reading
@@ -51,14 +51,14 @@ namespace TorriTor
                 CurrentTempC = -274d;
                 // Probe presence is still read from its own key, because the controller can report
                 // a probe as attached while giving no reading.
-                TempProbeAttached = ((cspar.GetDataFromKey("TmpProbe") == "1"));
+                TempProbeAttached = ((parser.GetDataFromKey("TmpProbe") == "1"));
             }
             else
             {
                 try
                 {
-                    CurrentTempC = Double.Parse(temp, cultureinfo);
-                    TempProbeAttached = ((cspar.GetDataFromKey("TmpProbe") == "1"));
+                    CurrentTempC = Double.Parse(temp, numberFormat);
+                    TempProbeAttached = ((parser.GetDataFromKey("TmpProbe") == "1"));
                 }
                 catch (Exception)
                 {
@@ -67,17 +67,17 @@ namespace TorriTor
                 }
             }
 
-            CurrentPosSteps = Int32.Parse(cspar.GetDataFromKey("Curr Pos"), cultureinfo);
-            TargetPosSteps = Int32.Parse(cspar.GetDataFromKey("Targ Pos"), cultureinfo);
+            CurrentPosSteps = Int32.Parse(parser.GetDataFromKey("Curr Pos"), numberFormat);
+            TargetPosSteps = Int32.Parse(parser.GetDataFromKey("Targ Pos"), numberFormat);
             // Contains("1") tolerates padding or extra characters around the flag, so any value
             // holding a 1 reads as true.
-            IsMoving = cspar.GetDataFromKey("IsMoving").Contains("1");
-            IsHoming = cspar.GetDataFromKey("IsHoming").Contains("1");
-            IsHomed = cspar.GetDataFromKey("IsHomed ").Contains("1");             // Space intentional
-            FfDetected = cspar.GetDataFromKey("FFDetect").Contains("1");
-            RemoteInOutAttached = cspar.GetDataFromKey("RemoteIO").Contains("1");
-            HandControlAttached = cspar.GetDataFromKey("Hnd Ctlr").Contains("1");
-            ReverseOn = cspar.GetDataFromKey("Reverse ").Contains("1");           // Space intentional
+            IsMoving = parser.GetDataFromKey("IsMoving").Contains("1");
+            IsHoming = parser.GetDataFromKey("IsHoming").Contains("1");
+            IsHomed = parser.GetDataFromKey("IsHomed ").Contains("1");             // Space intentional
+            FfDetected = parser.GetDataFromKey("FFDetect").Contains("1");
+            RemoteInOutAttached = parser.GetDataFromKey("RemoteIO").Contains("1");
+            HandControlAttached = parser.GetDataFromKey("Hnd Ctlr").Contains("1");
+            ReverseOn = parser.GetDataFromKey("Reverse ").Contains("1");           // Space intentional
             DataRevievedTime = DateTime.Now;
         }
     }

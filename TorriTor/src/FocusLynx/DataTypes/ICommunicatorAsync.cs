@@ -57,9 +57,9 @@ namespace FocusLynx.DataTypes
         /// <summary>
         /// Sends a string to the focuser that need to receive a specific response type in order to complete the transaction
         /// </summary>
-        /// <param name="p">The command to send to the focuser</param>
+        /// <param name="command">The command to send to the focuser</param>
         /// <param name="responseEvent">The expected response type</param>
-        void SendString(string p, FocuserManualResetEvent responseEvent);
+        void SendString(string command, FocuserManualResetEvent responseEvent);
 
         /// <summary>
         /// Determines whether or not to automatically refresh the device information.

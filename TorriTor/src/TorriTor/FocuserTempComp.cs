@@ -31,22 +31,22 @@ namespace TorriTor
 
         internal FocuserTempComp(List<String> data)
         {
-            DataParser cspar = new DataParser(data);
-            var cultureinfo = new NumberFormatInfo();
-            cultureinfo.NegativeSign = "-";
-            cultureinfo.PositiveSign = "+";
-            cultureinfo.NumberDecimalSeparator = ".";
-            cultureinfo.NumberGroupSeparator = ",";
+            DataParser parser = new DataParser(data);
+            var numberFormat = new NumberFormatInfo();
+            numberFormat.NegativeSign = "-";
+            numberFormat.PositiveSign = "+";
+            numberFormat.NumberDecimalSeparator = ".";
+            numberFormat.NumberGroupSeparator = ",";
 
-            tempIntA = Int32.Parse(cspar.GetDataFromKey("TempIn A"), cultureinfo);
-            tempIntB = Int32.Parse(cspar.GetDataFromKey("TempIn B"), cultureinfo);
-            tempIntC = Int32.Parse(cspar.GetDataFromKey("TempIn C"), cultureinfo);
-            tempIntD = Int32.Parse(cspar.GetDataFromKey("TempIn D"), cultureinfo);
-            tempIntE = Int32.Parse(cspar.GetDataFromKey("TempIn E"), cultureinfo);
+            tempIntA = Int32.Parse(parser.GetDataFromKey("TempIn A"), numberFormat);
+            tempIntB = Int32.Parse(parser.GetDataFromKey("TempIn B"), numberFormat);
+            tempIntC = Int32.Parse(parser.GetDataFromKey("TempIn C"), numberFormat);
+            tempIntD = Int32.Parse(parser.GetDataFromKey("TempIn D"), numberFormat);
+            tempIntE = Int32.Parse(parser.GetDataFromKey("TempIn E"), numberFormat);
 
             // The controller sends the step size scaled by 10000. For example, "21590" becomes
             // 2.159, the same scale as the catalogue entry for "OA".
-            stepsize = Double.Parse(cspar.GetDataFromKey("StepSize"), cultureinfo) / 10000.0;
+            stepsize = Double.Parse(parser.GetDataFromKey("StepSize"), numberFormat) / 10000.0;
             DataRevievedTime = DateTime.Now;
         }
     }

@@ -163,8 +163,8 @@ namespace TorriTor
                 case ConnectionMethods.Serial: focuserCommunicator = new SerialCommunicatorAsync(comPort); break;
                 // Wired and Wi-Fi use the same Ethernet communicator and differ only in port, 9760
                 // or 9761.
-                case ConnectionMethods.WiredEthernet: var p = pWiredEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p); break;
-                case ConnectionMethods.WiFi: var p2 = pWiFiEthPort; focuserCommunicator = new EthernetCommunicatorAsync(ip, p2); break;
+                case ConnectionMethods.WiredEthernet: focuserCommunicator = new EthernetCommunicatorAsync(ip, pWiredEthPort); break;
+                case ConnectionMethods.WiFi: focuserCommunicator = new EthernetCommunicatorAsync(ip, pWiFiEthPort); break;
             }
 
             focuserCommunicator.HubInfoReceived += parseHubInfo;
@@ -224,13 +224,13 @@ namespace TorriTor
         /// Blocks the calling thread for up to the timeout; a timeout may throw from
         /// HandleTimeoutEvent, and a reply resets the consecutive-timeout count.
         /// </summary>
-        internal virtual void sendCommand(string cmd, CmdResponseOptions resp, string purpose, int CMD_RESPONSE_TIMEOUT = 2000)
+        internal virtual void sendCommand(string cmd, CmdResponseOptions resp, string purpose, int responseTimeout = CMD_RESPONSE_TIMEOUT)
         {
             try
             {
                 FocuserManualResetEvent resetEvent = new FocuserManualResetEvent(resp);
                 focuserCommunicator.SendString(cmd, resetEvent);
-                if (resetEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
+                if (resetEvent.WaitOne(responseTimeout))
                 {
                     ClearTimeoutCount();
                 }
@@ -807,18 +807,18 @@ namespace TorriTor
             // Each value is sent to the device with its own command
 
             // Set the IPAddress field
-            SetIPValue("SETSIP", staticIP);
+            SetIPValue(CommandStrings.SetHubIPAddress, staticIP);
 
             // Set subnet
-            SetIPValue("SETHSM", staticMask);
+            SetIPValue(CommandStrings.SetHubMask, staticMask);
 
 
             // Set gateway
-            SetIPValue("SETHSG", staticGateway);
+            SetIPValue(CommandStrings.SetHubGateway, staticGateway);
 
 
             // Set DHCP
-            SetDHCPValue("SETHSD", staticDHCPon);
+            SetDHCPValue(CommandStrings.SetHubDHCP, staticDHCPon);
 
             // Save the hub IP settings
             sendCommand("<FHSAVEIP>", null);
@@ -851,18 +851,18 @@ namespace TorriTor
             // Each value is sent to the device with its own command
 
             // IPAddress
-            SetIPValue("SETWIP", staticIP);
+            SetIPValue(CommandStrings.SetWiFiIPAddress, staticIP);
 
             // Set subnet
-            SetIPValue("SETWSM", staticMask);
+            SetIPValue(CommandStrings.SetWiFiMask, staticMask);
 
 
             // Set gateway
-            SetIPValue("SETWSG", staticGateway);
+            SetIPValue(CommandStrings.SetWiFiGateway, staticGateway);
 
 
             // Set DHCP
-            SetDHCPValue("SETWSD", staticDHCPon);
+            SetDHCPValue(CommandStrings.SetWiFiDHCP, staticDHCPon);
 
 
             // Save the WiFi IP settings

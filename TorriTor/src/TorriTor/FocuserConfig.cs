@@ -44,32 +44,32 @@ namespace TorriTor
         /// </summary>
         internal FocuserConfig(List<String> data)
         {
-            DataParser cspar = new DataParser(data);
+            DataParser parser = new DataParser(data);
             // A fixed format keeps parsing independent of the machine's culture, so "-" and "."
             // always mean sign and decimal point.
-            var cultureinfo = new NumberFormatInfo();
-            cultureinfo.NegativeSign = "-";
-            cultureinfo.PositiveSign = "+";
-            cultureinfo.NumberDecimalSeparator = ".";
-            cultureinfo.NumberGroupSeparator = ",";
+            var numberFormat = new NumberFormatInfo();
+            numberFormat.NegativeSign = "-";
+            numberFormat.PositiveSign = "+";
+            numberFormat.NumberDecimalSeparator = ".";
+            numberFormat.NumberGroupSeparator = ",";
 
-            Nickname = cspar.GetDataFromKey("Nickname");
-            MaxPosition = Int32.Parse(cspar.GetDataFromKey("Max Pos "), cultureinfo);
-            DeviceType = cspar.GetDataFromKey("Dev Typ ");
+            Nickname = parser.GetDataFromKey("Nickname");
+            MaxPosition = Int32.Parse(parser.GetDataFromKey("Max Pos "), numberFormat);
+            DeviceType = parser.GetDataFromKey("Dev Typ ");
             // Only the exact text "1" enables a flag here; unlike FocuserStatus, which tests
             // Contains, surrounding whitespace would read as off.
-            TempCompEnabled = cspar.GetDataFromKey("TComp ON") == "1" ? true : false;
-            TempCompA = Int32.Parse(cspar.GetDataFromKey("TempCo A"), cultureinfo);
-            TempCompB = Int32.Parse(cspar.GetDataFromKey("TempCo B"), cultureinfo);
-            TempCompC = Int32.Parse(cspar.GetDataFromKey("TempCo C"), cultureinfo);
-            TempCompD = Int32.Parse(cspar.GetDataFromKey("TempCo D"), cultureinfo);
-            TempCompE = Int32.Parse(cspar.GetDataFromKey("TempCo E"), cultureinfo);
-            TempCompMode = cspar.GetDataFromKey("TC Mode ");
-            BacklashCompEnabled = cspar.GetDataFromKey("BLC En  ") == "1" ? true : false;
+            TempCompEnabled = parser.GetDataFromKey("TComp ON") == "1";
+            TempCompA = Int32.Parse(parser.GetDataFromKey("TempCo A"), numberFormat);
+            TempCompB = Int32.Parse(parser.GetDataFromKey("TempCo B"), numberFormat);
+            TempCompC = Int32.Parse(parser.GetDataFromKey("TempCo C"), numberFormat);
+            TempCompD = Int32.Parse(parser.GetDataFromKey("TempCo D"), numberFormat);
+            TempCompE = Int32.Parse(parser.GetDataFromKey("TempCo E"), numberFormat);
+            TempCompMode = parser.GetDataFromKey("TC Mode ");
+            BacklashCompEnabled = parser.GetDataFromKey("BLC En  ") == "1";
             // UInt32.Parse rejects a negative step count with an exception.
-            BacklashCompSteps = UInt32.Parse(cspar.GetDataFromKey("BLC Stps"), cultureinfo);
-            LedBrightness = Int32.Parse(cspar.GetDataFromKey("LED Brt "), cultureinfo);
-            TempCompAtStart = cspar.GetDataFromKey("TC@Start") == "1" ? true : false;
+            BacklashCompSteps = UInt32.Parse(parser.GetDataFromKey("BLC Stps"), numberFormat);
+            LedBrightness = Int32.Parse(parser.GetDataFromKey("LED Brt "), numberFormat);
+            TempCompAtStart = parser.GetDataFromKey("TC@Start") == "1";
             DataRevievedTime = DateTime.Now;
         }
     }
