@@ -133,7 +133,7 @@ namespace ASCOM.FocusLynx
 
         protected override void SendCmdString(string s)
         {
-            Byte[] cmdBytes = System.Text.UTF8Encoding.ASCII.GetBytes(s);
+            Byte[] cmdBytes = Encoding.ASCII.GetBytes(s);
             mySocket.Send(cmdBytes);
 
             Optec.EventLogger.LogMessage("Sent ethernet command: " + s, TraceLevel.Verbose);

@@ -133,7 +133,7 @@ namespace ASCOM.FocusLynx
                 bytes = new byte[inString.Length];
             }
 
-            bytes = ASCIIEncoding.ASCII.GetBytes(inString);
+            bytes = Encoding.ASCII.GetBytes(inString);
             return bytes.Length;
 
 

@@ -41,7 +41,7 @@ namespace ASCOM.FocusLynx
         public FocuserCommunicatorAsync()
 		{
             connectResetEvent = new ManualResetEvent(false);
-            refreshTimer.Interval = 200;
+            refreshTimer.Interval = MIN_MS_BETWEEN_CMDS;
 		}
 
 
@@ -64,8 +64,7 @@ namespace ASCOM.FocusLynx
             receiveThreadRunning = true;
             exitReceiveThread = false;
             disconnectWatchdog = 0;
-            ThreadStart ts = deviceCommunicationThreadWorker;
-            receiveThread = new Thread(ts);
+            receiveThread = new Thread(deviceCommunicationThreadWorker);
             receiveThread.Start();
         }
 
@@ -323,7 +322,7 @@ namespace ASCOM.FocusLynx
                     }
 
 
-                    Thread.Sleep(25);
+                    Thread.Sleep(RECEIVE_THREAD_SLEEP_TIME);
 
 
                 }//End Infinite Loop
@@ -672,12 +671,12 @@ namespace ASCOM.FocusLynx
         /// worker thread also takes to dequeue them, so the event is queued before the command
         /// can be sent and answered.
         /// </summary>
-        public void SendString(string p, FocuserManualResetEvent responseEvent)
+        public void SendString(string command, FocuserManualResetEvent responseEvent)
         {
             lock (socketLock)
             {
                 // Queue the command for communication thread to send when available
-                pendingCommands.Enqueue(p);
+                pendingCommands.Enqueue(command);
 
                 if (responseEvent != null)
                 {

@@ -11,7 +11,7 @@ namespace ASCOM.FocusLynx
     {
         private bool timeoutOccurred;
         /// <summary>
-        /// The kind defaults to M, but the only constructor shown always replaces it.
+        /// The kind defaults to M, but the constructor always replaces it.
         /// </summary>
         private CmdResponseOptions command = CmdResponseOptions.M;
 

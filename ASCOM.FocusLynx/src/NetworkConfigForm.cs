@@ -362,16 +362,16 @@ namespace ASCOM.FocusLynx
                 // This form stays hidden while the scanner dialog runs. Finally shows it again on
                 // success, cancel or failure.
                 this.Hide();
-                using (var ws = new FocusLynx.WiFiScannerForm(this.myFocuser))
+                using (var scanner = new FocusLynx.WiFiScannerForm(this.myFocuser))
                 {
-                    if (ws.ShowDialog() == DialogResult.OK)
+                    if (scanner.ShowDialog() == DialogResult.OK)
                     {
                         updateKeyBox = true;
-                        NameBox.Text = ws.SelectedNetwork.IndexedNetworkSSID;
+                        NameBox.Text = scanner.SelectedNetwork.IndexedNetworkSSID;
                         // Scanner security modes map to TypeBox indexes: 0 to Open (0), 1 to
                         // WEP-40 (3), and 5, 9 or 13 to WPA With Passphrase (1). Any other mode
                         // leaves TypeBox unchanged.
-                        switch (ws.SelectedNetwork.IndexedNetworkSecurityMode) {
+                        switch (scanner.SelectedNetwork.IndexedNetworkSecurityMode) {
                             case 0:
                                 TypeBox.SelectedIndex = 0; // No security/open
                                 break;
@@ -440,9 +440,9 @@ namespace ASCOM.FocusLynx
                 // plain message.
                 if (SharedResources.FocusLynxHub.WiFiModuleAttached && SharedResources.FocusLynxHub.WiFiFirmwareVersion >= new Version("2.2.0"))
                 {
-                    using (var swIPNS = new FocusLynx.WiFiIPSettings()) { 
+                    using (var staticIPForm = new FocusLynx.WiFiIPSettings()) { 
                         this.Hide();
-                        swIPNS.ShowDialog();
+                        staticIPForm.ShowDialog();
                     } 
                 } 
                 else throw new Exception("The WiFi module must be installed and be a Generation 2 board in order to change the IP settings.");
