@@ -1,5 +1,5 @@
 using ASCOM.DriverAccess;
-using Jalrobex;
+using Optec;
 using System;
 using System.Diagnostics;
 using System.Drawing;

@@ -332,11 +332,10 @@ namespace FocusLynx_Commander
                 }
             }
             
-            string ErE = "";
-            bool b;
-            if (!(b = CalculateCoefficient(out ErE)))
+            string errorMessage = "";
+            if (!CalculateCoefficient(out errorMessage))
             {
-                MessageBox.Show(ErE, "Coefficient Calculation Error");
+                MessageBox.Show(errorMessage, "Coefficient Calculation Error");
                 return false;
             }
 
@@ -345,7 +344,7 @@ namespace FocusLynx_Commander
 
         private bool CalculateCoefficient(out string errorString)
         {
-            double dbl = 0; //storage for the linear solve slope calculation
+            double slope = 0; //storage for the linear solve slope calculation
             // The slope is measured focuser steps per degree between the two captured points.
             // Example: points (35, 2850) and (25, 3500) give (3500 - 2850) / (25 - 35) = -65 steps
             // per degree. Equal temperatures give no slope.
@@ -354,12 +353,12 @@ namespace FocusLynx_Commander
                 errorString = "Both points were captured at the same temperature, so no coefficient can be calculated. Capture the second point at another temperature.";
                 return false;
             }
-            dbl = ((SecondPosition - (double)FirstPosition) / (SecondTemp - (double)FirstTemp));
+            slope = ((SecondPosition - (double)FirstPosition) / (SecondTemp - (double)FirstTemp));
 
-            //Calculate the offset while we have dbl available dbl equals the slope
+            //Calculate the offset while we have the slope available
             //so we are now computing b = y - m * x in two different ways and then averaging the results
-            double dblStartPoint = FirstPosition + -FirstTemp * dbl;
-            double dblEndPoint = SecondPosition + -SecondTemp* dbl;
+            double dblStartPoint = FirstPosition + -FirstTemp * slope;
+            double dblEndPoint = SecondPosition + -SecondTemp* slope;
 
             // Each captured point gives an intercept b = y - m * x, the position at 0 degrees.
             // They are averaged and rounded to the nearest int. With the example numbers both give
@@ -369,7 +368,7 @@ namespace FocusLynx_Commander
             // The cast truncates toward zero before the sign flip, so -65.7 becomes -65 and then
             // 65. The stored coefficient therefore has the opposite sign to the slope, and the
             // step 5 text still shows it as the result of (first - second) / (first - second).
-            Coefficient = (int)dbl * (-1);
+            Coefficient = (int)slope * (-1);
 
             // A value outside this range can not be saved, so the method returns false.
             if (Coefficient < -9999 || Coefficient > 9999)

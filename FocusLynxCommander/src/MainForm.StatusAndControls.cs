@@ -600,7 +600,7 @@ namespace FocusLynx_Commander
             Settings.Default.Save();
         }
 
-        #region Start New Code
+        #region Connection Methods
         /// <summary>
         /// Starts a focuser connection
         /// </summary>

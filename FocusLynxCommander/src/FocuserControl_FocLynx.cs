@@ -573,14 +573,14 @@ namespace FocusLynx_Commander
                         case "F":
                             labelTemperature.Text = "Temperature(°F)";
                             // Example: 20 °C * 9/5 + 32 = 68.0 °F.
-                            double x = (myFocuser.Temperature * 9.0 / 5.0) + 32.0;
-                            labelFocuserTempDRO.Text = x.ToString("000.0");
+                            double tempF = (myFocuser.Temperature * 9.0 / 5.0) + 32.0;
+                            labelFocuserTempDRO.Text = tempF.ToString("000.0");
                             break;
                         case "K":
                             labelTemperature.Text = "Temperature(K)";
                             // Kelvin uses an offset of 273.15. 20 °C shows as 293.2.
-                            double x2 = (myFocuser.Temperature) + 273.15;
-                            labelFocuserTempDRO.Text = x2.ToString("000.0");
+                            double tempK = (myFocuser.Temperature) + 273.15;
+                            labelFocuserTempDRO.Text = tempK.ToString("000.0");
                             break;
                     }
                 }
@@ -681,12 +681,12 @@ namespace FocusLynx_Commander
 
 
 
-            float totalHeigh = 0;
+            float totalHeight = 0;
             foreach (RowStyle rs in mainLayoutTable.RowStyles) //Get the new total height of the table
-                totalHeigh += rs.Height;
+                totalHeight += rs.Height;
 
             // Skips the normalization when every row is 0, which would otherwise divide by zero.
-            if (totalHeigh == 0)
+            if (totalHeight == 0)
                 return;
 
             //Divide every row by the total to normalize the percentage
@@ -694,7 +694,7 @@ namespace FocusLynx_Commander
             {
                 // Rows set to 0 stay 0 so they remain collapsed after rescaling.
                 if (rs.Height != 0)
-                    rs.Height = 100 * (rs.Height / totalHeigh);
+                    rs.Height = 100 * (rs.Height / totalHeight);
             }
 
             Properties.Settings.Default.Save();

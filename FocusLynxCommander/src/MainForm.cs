@@ -382,10 +382,10 @@ namespace FocusLynx_Commander
             try
             {
                 // Filled by the lookup but not read afterwards.
-                string rSvpMessage = string.Empty;
+                string resultData = string.Empty;
 
                 // If no data found, then set it to a high value so nothing appears.
-                if (!NVC.GetLatestVersionInfo("FocusLynxFirmware2", out latestFirmwareVersion, out rSvpMessage))
+                if (!NVC.GetLatestVersionInfo("FocusLynxFirmware2", out latestFirmwareVersion, out resultData))
                 {
                     // If the lookup throws instead, latestFirmwareVersion keeps its previous
                     // value, which is null on the first call.
