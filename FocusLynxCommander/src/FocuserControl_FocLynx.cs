@@ -806,16 +806,13 @@ namespace FocusLynx_Commander
         {
             try
             {
-                double moveAmount = FocuserStepSize.Position;
-
                 // The target is clamped at 0 instead of being refused.
-                int x = myFocuser.Position - (int)moveAmount;
+                int target = myFocuser.Position - FocuserStepSize.Position;
 
-                // The step-size position is truncated to an int before being subtracted.
-                if (x < 0)
-                    x = 0;
+                if (target < 0)
+                    target = 0;
 
-                myFocuser.Move(x);
+                myFocuser.Move(target);
             }
             catch (Exception exc)
             {
@@ -830,15 +827,13 @@ namespace FocusLynx_Commander
         {
             try
             {
-                double moveAmount = FocuserStepSize.Position;
-
-                int x = myFocuser.Position + (int)moveAmount;
+                int target = myFocuser.Position + FocuserStepSize.Position;
 
                 // The target is clamped at MaxStep instead of being refused.
-                if (x  > myFocuser.MaxStep)
-                    x = myFocuser.MaxStep;
+                if (target  > myFocuser.MaxStep)
+                    target = myFocuser.MaxStep;
 
-                myFocuser.Move(x);
+                myFocuser.Move(target);
             }
             catch (Exception exc)
             {

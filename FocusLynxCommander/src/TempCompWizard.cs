@@ -353,7 +353,7 @@ namespace FocusLynx_Commander
                 errorString = "Both points were captured at the same temperature, so no coefficient can be calculated. Capture the second point at another temperature.";
                 return false;
             }
-            slope = ((SecondPosition - (double)FirstPosition) / (SecondTemp - (double)FirstTemp));
+            slope = ((SecondPosition - (double)FirstPosition) / (SecondTemp - FirstTemp));
 
             //Calculate the offset while we have the slope available
             //so we are now computing b = y - m * x in two different ways and then averaging the results
