@@ -385,10 +385,9 @@ namespace TorriTor
                     throw new TimeoutException("Timed out waiting for <FHGETHUBINFO>");
                 }
 
-                // The first test is redundant with the second; only major version 2 or higher asks
-                // for TCI. Sending it to older firmware would cost a 4 second wait and then fail
-                // the whole connect.
-                if (LastHubInfo.HubFirmwareVersion.Major != 1 && LastHubInfo.HubFirmwareVersion.Major >= 2)
+                // Only major version 2 or higher asks for TCI. Sending it to older firmware would
+                // cost a 4 second wait and then fail the whole connect.
+                if (LastHubInfo.HubFirmwareVersion.Major >= 2)
                 {
                     // Firmware versions all v2.0 or higher support TCI, so only request it from the ones that support the command to save
                     // on send/receive presses and avoid possible timeouts.
